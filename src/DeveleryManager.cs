@@ -21,6 +21,7 @@ public class DeveleryManager : MonoBehaviour
 	void OnEnable()
 	{
 		Messenger.AddListener("DeveleryBegin",BeginDevelery);
+		Messenger.AddListener("raceToPointBegin",BeginDevelery);
 		Messenger.AddListener("develeryFinish",End);
 		Messenger<GameObject> .AddListener("develeryBeginPoint",BeginPoint);
 	}
@@ -29,6 +30,7 @@ public class DeveleryManager : MonoBehaviour
 	{
 		Messenger.RemoveListener("develeryFinish",End);
 		Messenger.RemoveListener("DeveleryBegin",BeginDevelery);
+		Messenger.RemoveListener("raceToPointBegin",BeginDevelery);
 		Messenger<GameObject> .RemoveListener("develeryBeginPoint",BeginPoint);
 	}
 	

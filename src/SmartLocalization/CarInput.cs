@@ -778,7 +778,7 @@ namespace SmartLocalization
 
 						}
 					}
-					if (Input.GetTouch (i).phase == TouchPhase.Canceled) { 					// Если перестали касаться
+					if (Input.GetTouch (i).phase == TouchPhase.Canceled || Input.GetTouch (i).phase == TouchPhase.Ended) { 					// Если перестали касаться
 						if (gasPedalGUI.HitTest (Input.GetTouch (i).position)) {
 							motorInput = 0;														// Останавливаем машину.
 							gasPedalGUI.color = new Color (0.5f, 0.5f, 0.5f, 0.35f);
@@ -798,7 +798,7 @@ namespace SmartLocalization
 
 						}
 					}
-					if (Input.GetTouch (i).phase == TouchPhase.Canceled) {
+					if (Input.GetTouch (i).phase == TouchPhase.Canceled || Input.GetTouch (i).phase == TouchPhase.Ended) {
 						if (brakePedalGUI.HitTest (Input.GetTouch (i).position)) {
 							motorInput = 0;
 							brakePedalGUI.color = new Color (0.5f, 0.5f, 0.5f, 0.35f);
@@ -827,7 +827,7 @@ namespace SmartLocalization
 
 							}
 						}
-						if (Input.GetTouch (i).phase == TouchPhase.Canceled) {
+						if (Input.GetTouch (i).phase == TouchPhase.Canceled || Input.GetTouch (i).phase == TouchPhase.Ended) {
 							if (leftPedalGUI.HitTest (Input.GetTouch (i).position)) {
 								abc = true;
 								leftPedalGUI.color = new Color (0.5f, 0.5f, 0.5f, 0.35f);
@@ -852,7 +852,7 @@ namespace SmartLocalization
 
 							}
 						}
-						if (Input.GetTouch (i).phase == TouchPhase.Canceled) {
+						if (Input.GetTouch (i).phase == TouchPhase.Canceled || Input.GetTouch (i).phase == TouchPhase.Ended) {
 							if (rightPedalGUI.HitTest (Input.GetTouch (i).position)) {
 								abc = true;
 								rightPedalGUI.color = new Color (0.5f, 0.5f, 0.5f, 0.35f);
@@ -899,9 +899,7 @@ namespace SmartLocalization
 				steerInput = Mathf.Lerp (steerInput, Input.GetAxis ("Horizontal"), Time.deltaTime * 10f);
 			}
 	
-			if (Input.GetButton ("Jump")) {
-				handBrake = true;
-			}
+			handBrake = Input.GetButton ("Jump");
 		}
 
 		void Akselerometr_Input () // Управление при акселерометре

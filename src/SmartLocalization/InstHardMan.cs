@@ -30,9 +30,6 @@ public class InstHardMan : MonoBehaviour {
 		else if(w<=1280)coofSizeFont=2.3f;
 		else if(w<=1920)coofSizeFont=3.6f;
 		else coofSizeFont=4;
-		// This overwrites the table above with integer division, so every width under 960 gives 1
-		// and 1920 gives 4.
-		coofSizeFont=w/480;
 		GetFontSize(stlWait);
 	}
 	void GetFontSize(GUIStyle stl)

@@ -56,9 +56,6 @@ public class TaxiMan : MonoBehaviour {
 		         {
 		            coofSizeFont = 4.0f;
 		        }
-		        // Integer division overrides the table above: width 1280 gives 2, width 400 gives
-		        // 0 and so a zero font size.
-		        coofSizeFont = w/480;
 		        
 		        GetFontSize(stlWait);
 		 }
@@ -165,9 +162,9 @@ public class TaxiMan : MonoBehaviour {
 		void BeginDevelery () {
 			
 				devPoints = GameObject.FindGameObjectsWithTag("TaxiPoint");
-				// Integer Range excludes the upper bound, so the last TaxiPoint is never chosen; a
-				// single point gives index 0, none makes indexing fail.
-				int ind = Random.Range(0,devPoints.Length - 1);
+				// Integer Range excludes the upper bound, so any TaxiPoint may be chosen; none makes
+				// indexing fail.
+				int ind = Random.Range(0,devPoints.Length);
 				
 				car = GameObject.FindGameObjectWithTag("car");
 				

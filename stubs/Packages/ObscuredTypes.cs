@@ -40,6 +40,8 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static bool GetBool(string key) { string v; bool b; return Values.TryGetValue(key, out v) && bool.TryParse(v, out b) && b; }
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static string GetString(string key) { string v; return Values.TryGetValue(key, out v) ? v : string.Empty; }
+		/// <summary>Every stored key and value (for the host).</summary>
+		public static IEnumerable<KeyValuePair<string, string>> Stored() { return Values.OrderBy(p => p.Key); }
 		public static void Save() { File.WriteAllLines(FilePath, Values.Select(p => p.Key + "=" + p.Value)); }
 	}
 
