@@ -18,10 +18,10 @@ public class GetOutCar : MonoBehaviour
 	
 	void GetOut()
 	{
-		// The walking player stands 2.2 units to the car's right, facing it, so SitInCar's ray reaches
-		// the car's collider.
+		// The walking player stands 2.6 units to the car's right, facing it, so SitInCar's ray reaches
+		// the car's collider, outside its box at any heading.
 		Transform car = GameObject.FindGameObjectWithTag("car").transform;
-		Vector3 pos = car.position+car.TransformDirection(Vector3.right)*2.2f+Vector3.up;
+		Vector3 pos = car.position+car.TransformDirection(Vector3.right)*2.6f+Vector3.up;
 		GameObject man = Instantiate(player,pos,Quaternion.identity) as GameObject;
 		man.transform.LookAt(new Vector3(car.position.x,pos.y,car.position.z));
 	}
