@@ -76,7 +76,7 @@ public static class Host
 				if (AndroidRateUsPopUp.Open == null) Console.WriteLine("no rate dialog is open");
 				else AndroidRateUsPopUp.Open.Answer((AndroidDialogResult)Enum.Parse(typeof(AndroidDialogResult), a[1]));
 				break;
-			case "quit": return false;
+			case "quit": ObscuredPrefs.Save(); return false;
 			default: Console.WriteLine("unknown command: " + a[0]); break;
 		}
 		return !Engine.QuitRequested;

@@ -2187,6 +2187,7 @@ namespace SmartLocalization
                     {
                         settingsScreen = false;
                         startScreen = true;
+                        SetSettings();
                     }
                     else
                     {
