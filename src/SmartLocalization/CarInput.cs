@@ -905,7 +905,7 @@ namespace SmartLocalization
 		void Akselerometr_Input () // Управление при акселерометре
 		{
 			// Определяем степень поворота руля от -1(максимально влево) до 1 (максимально вправо)
-			if ((Input.acceleration.x < 0.66f) & (Input.acceleration.x > 0.0f)) {
+			if ((Input.acceleration.x < 0.66f) & (Input.acceleration.x >= 0.0f)) {
 				steerInput = (Input.acceleration.x * 1.5f);
 			} else if (Input.acceleration.x > 0.0f) {
 				steerInput = 1.0f;
