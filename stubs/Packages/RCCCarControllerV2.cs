@@ -31,6 +31,10 @@ public class RCCCarControllerV2 : MonoBehaviour
 	void FixedUpdate()
 	{
 		Rigidbody rb = GetComponent<Rigidbody>();
+		// On flat ground the car rests level on the ground below it, so a car that a script lifts or tilts settles back.
+		RaycastHit ground;
+		if (Physics.Raycast(transform.position + Vector3.up, Vector3.down, out ground)) transform.position = new Vector3(transform.position.x, ground.point.y, transform.position.z);
+		transform.rotation = Quaternion.Euler(0, transform.eulerAngles.y, 0);
 		float dt = Time.deltaTime;
 		float speed = Vector3.Dot(rb.velocity, transform.forward);
 		float top = maxspeed / 3.6f;
