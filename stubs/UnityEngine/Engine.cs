@@ -152,7 +152,7 @@ namespace UnityEngine
 		internal static void Refresh(GameObject go)
 		{
 			if (building > 0 || go.prefab) return;
-			bool active = !go.destroyed && go.activeInHierarchy && objects.Contains(go);
+			bool active = !go.destroyed && go.activeInHierarchy;
 			foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
 			{
 				if (active && !mb.awoken) { mb.awoken = true; Call(mb, "Awake"); }
