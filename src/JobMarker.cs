@@ -7,17 +7,18 @@ public class JobMarker : MonoBehaviour
 	static readonly string[] jobTags = {"raceToPoint","Develery","Instatiate","Taxi"};
 	static readonly string[] beginPoints = {"develeryBeginPoint","develeryBeginPoint","InstBeginPoint","TaxiBeginPoint"};
 	
+	int Code { get { return System.Array.IndexOf(jobTags,gameObject.tag)+1; } }
+	
 	void OnTriggerEnter(Collider other)
 	{
 		if(other.gameObject.tag != "Car Collider") return;
-		int code = System.Array.IndexOf(jobTags,gameObject.tag)+1;
-		Messenger<int,bool>.Broadcast("beginJobGUI",code,true);
-		Messenger<GameObject>.Broadcast(beginPoints[code-1],this.gameObject);
+		Messenger<int,bool>.Broadcast("beginJobGUI",Code,true);
+		Messenger<GameObject>.Broadcast(beginPoints[Code-1],this.gameObject);
 	}
 	
 	void OnTriggerExit(Collider other)
 	{
 		if(other.gameObject.tag != "Car Collider") return;
-		Messenger<int,bool>.Broadcast("beginJobGUI",System.Array.IndexOf(jobTags,gameObject.tag)+1,false);
+		Messenger<int,bool>.Broadcast("beginJobGUI",Code,false);
 	}
 }
