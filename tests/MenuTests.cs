@@ -465,7 +465,7 @@ public class MenuTests
 		using (var g = new Game())
 		{
 			g.Menu().Do("tap Share");
-			Assert.True(g.Printed("Share: 4x4 Russian SUVs Off-Road 2 - Play Now: https://"));
+			Assert.Contains(Engine.Printed, l => l.StartsWith("Share: ") && l.EndsWith(" - Play Now: https://offroad-game.example/play"));
 		}
 	}
 
