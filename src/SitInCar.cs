@@ -23,9 +23,9 @@ public class SitInCar : MonoBehaviour {
 								
 						}
 						
-						// The key is read inside any hit, so a non-car hit can still broadcast the
-						// car last seen, or null if none was seen.
-						if(Input.GetKeyDown(KeyCode.E)){
+						// The key is read only while the ray hits a car, so E facing anything else
+						// does nothing.
+						if(hit.collider.gameObject.tag == "Car Collider" && Input.GetKeyDown(KeyCode.E)){
 								
 								Messenger<GameObject>.Broadcast("sitInCar",car);
 								// The walking player is destroyed once control passes to the car.

@@ -202,6 +202,9 @@ public class JobTests
 			Assert.Equal("+6200", g.Text("stlResultAllLight"));
 			Assert.Equal("6200", g.Pref("Many"));
 			Assert.False(g.Shows("x2 reward"));
+			// A later video from the coin shop's free tab pays the promised 2000, not the win again.
+			g.Do("tap Continue", "tap st_pause", "tap stlBuyMany", "tap Free coins", "tap Watch video");
+			Assert.Equal("8200", g.Pref("Many"));
 		}
 	}
 

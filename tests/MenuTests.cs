@@ -184,6 +184,8 @@ public class MenuTests
 		using (var g = new Game())
 		{
 			g.Menu().Do("tap stlSetting");
+			AudioSource music = UnityEngine.Object.FindObjectsOfType<AudioSource>().Single(a => a.gameObject.name == "musicSound");
+			Assert.True(music.isPlaying);
 			// the music, sound, shadows and bloom switches (on, on, off, on) each flip
 			g.Do("tap 546 136", "tap 546 280", "tap 546 424", "tap 546 568");
 			Assert.Equal(new[] { "stlOff", "stlOff", "stlOn", "stlOff" }, g.Drawn.Where(d => d.rect.x == 496).Select(d => d.style));
@@ -202,6 +204,7 @@ public class MenuTests
 			Assert.Equal(LightShadows.Hard, GameObject.FindGameObjectWithTag("dl").GetComponent<Light>().shadows);
 			Assert.False(Game.Find<BloomOptimized>().enabled);
 			Assert.All(UnityEngine.Object.FindObjectsOfType<AudioSource>(), a => Assert.True(a.mute));
+			Assert.False(music.isPlaying);
 		}
 	}
 

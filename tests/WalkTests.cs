@@ -62,6 +62,13 @@ public class WalkTests
 			g.Do("key E", "wait 0.2");
 			Assert.NotNull(Walker);
 			Assert.True(OnFoot(g) && g.Shows("Get in the car"));
+			// Facing a wall after seeing the car, E does nothing either.
+			var wall = new GameObject("Wall");
+			wall.transform.position = Walker.transform.position + Walker.transform.TransformDirection(Vector3.forward) * 1.5f;
+			wall.AddComponent<Collider>();
+			g.Do("key E", "wait 0.2");
+			Assert.NotNull(Walker);
+			Object.Destroy(wall);
 			Walker.transform.Rotate(new Vector3(0, 180, 0));
 
 			// Paused on foot, time stands still and E is not read.

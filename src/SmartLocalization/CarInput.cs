@@ -742,7 +742,7 @@ namespace SmartLocalization
 					// The same flip to GUI space as for the wheel, so the rects above can be
 					// tested.
 					pos.y = Screen.height-pos.y;
-					if (R_Rect.Contains (pos)) {
+					if (show && R_Rect.Contains (pos)) {
 						if (t.phase == TouchPhase.Began) {
 
 							Messenger.Broadcast ("change2x");
@@ -756,7 +756,7 @@ namespace SmartLocalization
 							}
 						}
 					}
-					if (Cam_Rect.Contains (pos)) {
+					if (show && Cam_Rect.Contains (pos)) {
 						if (t.phase == TouchPhase.Began) {
 							Messenger.Broadcast ("changeCam");
 						}

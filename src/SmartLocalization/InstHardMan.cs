@@ -122,6 +122,7 @@ public class InstHardMan : MonoBehaviour {
 				Messenger<float,bool,int>.Broadcast("resultJob",0,false,1);
 				EndDevelery();
 				instHardGo=false;
+				Destroy(instHard);
 				GameObject[] instFinish = GameObject.FindGameObjectsWithTag("InstFinish");
 				foreach (var go3 in instFinish) {
 					

@@ -335,17 +335,18 @@ namespace SmartLocalization
 		}
 		void IShowedVideo()
 		{
-			if (win) {
-				// On a win ResultManager has already paid reward+bonus, so the video pays the same
-				// sum a second time. Doubling afterwards makes the result table show the total.
-				// Example: reward 3000 and bonus 450 pay 3450 twice, and the table then shows
-				// +6000, +900 and +6900.
+			if (win && resultGUI) {
+				// On a win ResultManager has already paid reward+bonus, so the result panel's video
+				// pays the same sum a second time, once. Doubling afterwards makes the result table
+				// show the total. Example: reward 3000 and bonus 450 pay 3450 twice, and the table
+				// then shows +6000, +900 and +6900.
 				SetMany(reward+bonus);
 				reward*=2;
 				bonus*=2;
+				win=false;
 			}else{
-				// On a loss nothing was paid earlier, so the video pays a flat 2000 and the table
-				// shows it as the reward.
+				// On a loss, or from the coin shop's free tab, the video pays a flat 2000 and the
+				// table shows it as the reward.
 				SetMany(2000);
 				reward=2000;
 			}

@@ -1210,11 +1210,13 @@ namespace SmartLocalization
                 {
                     music = false;
                     stlMusic = stlOff;
+                    musicSound.Stop();
                 }
                 else
                 {
                     music = true;
                     stlMusic = stlOn;
+                    musicSound.Play();
                 }
             }
             if (GUI.Button(new Rect(Screen.width * 0.5f - Screen.height * 0.2f, Screen.height * 0.32f, Screen.height * 0.14f, Screen.height * 0.14f), string.Empty, stlSound))
@@ -2436,6 +2438,7 @@ namespace SmartLocalization
                 }
                 ObscuredPrefs.Save();
             }
+            ObscuredPrefs.Save();
 
         }
         void GoToBuyMany()
