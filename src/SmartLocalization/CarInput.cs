@@ -59,7 +59,7 @@ namespace SmartLocalization
 		private bool changingGear = false;								// Переключается ли передача сейчас.
 		public bool key;												// Управление с компьютера или телефона (key == true - управление с компьютера, key == false - управление с телефона)
 
-		private bool abc = false;										// Нужно ли обнулить поворот на скорости.
+		private bool centerSteer = false;								// Нужно ли обнулить поворот на скорости.
 		private int codeJobs;											// Код задания.
 
 		private bool beginJob;											// Показывать кнопку взятия задания или нет	
@@ -147,7 +147,6 @@ namespace SmartLocalization
 			if (!ObscuredPrefs.HasKey ("lang")) {
 				ObscuredPrefs.SetString ("lang", "en");
 				lang = "en";
-				string s = Application.systemLanguage.ToString ();	// Узнаем какой язык на устройстве.
 			} else {
 				lang = ObscuredPrefs.GetString ("lang");
 			}
@@ -310,7 +309,6 @@ namespace SmartLocalization
 			if (!ObscuredPrefs.HasKey ("lang")) {
 				ObscuredPrefs.SetString ("lang", "en");
 				lang = "en";
-				string s = Application.systemLanguage.ToString ();
 			} else {
 				lang = ObscuredPrefs.GetString ("lang");
 			}
@@ -611,8 +609,8 @@ namespace SmartLocalization
 				// The map is a square of 0.8 × screen height. World x from -1024 to 0 spans it
 				// left to right, and z from 0 to -1024 spans it top to bottom. For example, x =
 				// -512 and z = -512 lands at the map centre.
-				float x = Screen.width * 0.5f + Screen.height * 0.4f - Screen.height * 0.8f * (-car.position.x / 1024);
-				float y = Screen.height * 0.1f + Screen.height * 0.8f * (-car.position.z / 1024);
+				float x = Screen.width * 0.5f + Screen.height * 0.4f - Screen.height * 0.8f * (-car.position.x / widthMap);
+				float y = Screen.height * 0.1f + Screen.height * 0.8f * (-car.position.z / widthMap);
 
 				// The matrix is restored after drawing, so the rotation applies only to the car
 				// icon.
@@ -624,8 +622,8 @@ namespace SmartLocalization
 				GUI.matrix = rMatr;
 
 				if (showQuest) {
-					float x2 = Screen.width * 0.5f + Screen.height * 0.4f - Screen.height * 0.8f * (-posQuestX / 1024);
-					float y2 = Screen.height * 0.1f + Screen.height * 0.8f * (-posQuestZ / 1024);
+					float x2 = Screen.width * 0.5f + Screen.height * 0.4f - Screen.height * 0.8f * (-posQuestX / widthMap);
+					float y2 = Screen.height * 0.1f + Screen.height * 0.8f * (-posQuestZ / widthMap);
 			
 					// The box is raised by its own height so its bottom edge sits on the marker
 					// point.
@@ -658,7 +656,7 @@ namespace SmartLocalization
 		{
 			// This overrides the inspector value: the wheel is a square one 3.4th of the screen
 			// width wide, for example about 376 px on a 1280 px wide screen.
-			steeringWheelGuiScale = (Screen.width * 1f) / 3.4f;
+			steeringWheelGuiScale = Screen.width / 3.4f;
 
 
 			steeringWheelIsTouching = false;
@@ -701,28 +699,27 @@ namespace SmartLocalization
 				
 					int minut = 0;
 					int second = 0;
-					// The names are swapped: second holds whole minutes and minut the leftover
-					// seconds. The cast applies before the division. For example, 125.4 s gives
-					// second = 2 and minut = 125 - 120 = 5, so the text is "02:05".
-					second = (int)timeTimer/60;
+					// The cast applies before the division. For example, 125.4 s gives minut = 2
+					// and second = 125 - 120 = 5, so the text is "02:05".
+					minut = (int)timeTimer/60;
 					string timerMin;
-					if (second < 10)
-						timerMin = "0" + second;
-					else
-						timerMin = "" + second;
-				
-					minut = (int)timeTimer - second*60;
-					string timerSec;
 					if (minut < 10)
-						timerSec = "0" + minut;
+						timerMin = "0" + minut;
 					else
-						timerSec = "" + minut;
+						timerMin = "" + minut;
+				
+					second = (int)timeTimer - minut*60;
+					string timerSec;
+					if (second < 10)
+						timerSec = "0" + second;
+					else
+						timerSec = "" + second;
 						
 					strTime = timerMin + ":" + timerSec;
 				}
 			}
 				
-			if (abc) {
+			if (centerSteer) {
 				// Self-centring at 5 units per second. Anything within ±0.2 snaps to 0. For
 				// example, 0.25 drops to 0.15 in a 0.02 s frame and is then zeroed.
 				if (steerInput*10 < -1f) {
@@ -821,7 +818,7 @@ namespace SmartLocalization
 										steerInput -= Time.deltaTime * 2.5f;	// Если в бок.
 									}
 								}
-								abc = false;
+								centerSteer = false;
 
 								leftPedalGUI.color = new Color (0.5f, 0.5f, 0.5f, 1f);
 
@@ -829,7 +826,7 @@ namespace SmartLocalization
 						}
 						if (Input.GetTouch (i).phase == TouchPhase.Canceled || Input.GetTouch (i).phase == TouchPhase.Ended) {
 							if (leftPedalGUI.HitTest (Input.GetTouch (i).position)) {
-								abc = true;
+								centerSteer = true;
 								leftPedalGUI.color = new Color (0.5f, 0.5f, 0.5f, 0.35f);
 							}
 						}
@@ -847,14 +844,14 @@ namespace SmartLocalization
 										steerInput += Time.deltaTime * 2.5f;	// Если в бок.
 									}
 								}
-								abc = false;
+								centerSteer = false;
 								rightPedalGUI.color = new Color (0.5f, 0.5f, 0.5f, 1f);
 
 							}
 						}
 						if (Input.GetTouch (i).phase == TouchPhase.Canceled || Input.GetTouch (i).phase == TouchPhase.Ended) {
 							if (rightPedalGUI.HitTest (Input.GetTouch (i).position)) {
-								abc = true;
+								centerSteer = true;
 								rightPedalGUI.color = new Color (0.5f, 0.5f, 0.5f, 0.35f);
 							}
 						}
