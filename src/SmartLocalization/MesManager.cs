@@ -76,7 +76,7 @@ namespace SmartLocalization
 		ObscuredInt many=12345;
 		bool win;
 
-		float coofSizeFont=(float)1;
+		float coofSizeFont=1f;
 
 		int RaceReward=3000;
 		int DeveleryReward=3000;
@@ -131,7 +131,7 @@ namespace SmartLocalization
 		GUIStyle stlBloom, stlShadows, stlSound,stlMusic;
 		public GUIStyle stlSitInCar;
 	
-		bool GUISitInCAr=false;
+		bool GUISitInCar=false;
 		GameObject CarSit;
 		
 		public GUIStyle stlButtonMenu;
@@ -176,7 +176,6 @@ namespace SmartLocalization
 			if (!ObscuredPrefs.HasKey("lang")) {
 				ObscuredPrefs.SetString("lang","en");
 				lang="en";
-				string systemLan=Application.systemLanguage.ToString();
 				
 			}else{
 				lang=ObscuredPrefs.GetString("lang");
@@ -270,8 +269,8 @@ namespace SmartLocalization
 					t.enabled=false;
 				}
 			}
-			AudioSource[] sortsAud = GameObject.FindObjectsOfType<AudioSource>();
-			foreach (AudioSource t in sortsAud) {
+			AudioSource[] audioSources = GameObject.FindObjectsOfType<AudioSource>();
+			foreach (AudioSource t in audioSources) {
 				if(sound){
 					t.mute=false;
 				}else{
@@ -291,18 +290,18 @@ namespace SmartLocalization
 				ObscuredPrefs.SetBool ("music", music);
 			ObscuredPrefs.SetString ("lang", lang);
 			ObscuredPrefs.Save ();
-			int kk=1;
+			int level=1;
 			// Maps the 1–3 menu setting to QualitySettings indexes 0, 2 and 5 of the project's
 			// list; any other stored value selects index 1.
 			if(quality==1){
-				kk=0;
+				level=0;
 			}else if(quality==2){
-				kk=2;
+				level=2;
 			}else if(quality==3){
-				kk=5;
+				level=5;
 			}
 
-			QualitySettings.SetQualityLevel(kk,false);
+			QualitySettings.SetQualityLevel(level,false);
 			// Needs an object tagged "dl" that has a Light. Only the first such object found is
 			// changed here.
 			Light dlG=GameObject.FindGameObjectWithTag ("dl").GetComponent<Light>();
@@ -319,8 +318,8 @@ namespace SmartLocalization
 					t.enabled=false;
 				}
 			}
-			AudioSource[] sortsAud = GameObject.FindObjectsOfType<AudioSource>();
-			foreach (AudioSource t in sortsAud) {
+			AudioSource[] audioSources = GameObject.FindObjectsOfType<AudioSource>();
+			foreach (AudioSource t in audioSources) {
 				if(sound){
 					t.mute=false;
 				}else{
@@ -389,7 +388,6 @@ namespace SmartLocalization
 			if (!ObscuredPrefs.HasKey("lang")) {
 				ObscuredPrefs.SetString("lang","en");
 				lang="en";
-				string systemLan=Application.systemLanguage.ToString();
 				
 			}else{
 				lang=ObscuredPrefs.GetString("lang");
@@ -403,7 +401,7 @@ namespace SmartLocalization
 		/// </summary>
 		void showSitInCar(GameObject carSit,bool showSitIncarGUI)
 		{
-			GUISitInCAr=showSitIncarGUI;
+			GUISitInCar=showSitIncarGUI;
 			CarSit=carSit;
 		}
 		void SetMute(bool i)
@@ -411,8 +409,8 @@ namespace SmartLocalization
 			// This only acts while sound is enabled, so a "mute" false message cannot unmute
 			// sources the player switched off in settings.
 			if(sound){
-				AudioSource[] sortsAud = GameObject.FindObjectsOfType<AudioSource>();
-				foreach (AudioSource item in sortsAud) {
+				AudioSource[] audioSources = GameObject.FindObjectsOfType<AudioSource>();
+				foreach (AudioSource item in audioSources) {
 					item.mute=i;
 				}
 			}
@@ -656,9 +654,9 @@ namespace SmartLocalization
 		/// while paused.
 		/// </summary>
 		void OnGUI () {
-			if (GUISitInCAr&&!pauseGUI) {
+			if (GUISitInCar&&!pauseGUI) {
 				if (GUI.Button (new Rect (Screen.width * 0.5f - Screen.height * 0.5f, Screen.height * 0.4f, Screen.height, Screen.height * 0.2f), langManager.GetTextValue("txtSitInCar"), stlSitInCar)) {
-						GUISitInCAr=false;
+						GUISitInCar=false;
 						Messenger<GameObject>.Broadcast("sitInCar",CarSit);
 						// Needs an active object tagged "fpc", because FindGameObjectWithTag only
 						// returns active objects and a miss gives null here.
