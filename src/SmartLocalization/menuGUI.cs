@@ -296,8 +296,7 @@ namespace SmartLocalization
             // TimeSpan parts are not zero-padded, so 5 hours 3 minutes 9 seconds shows as 5:3:9.
             timer1 = difTimeNot.Hours + ":" + difTimeNot.Minutes + ":" + difTimeNot.Seconds;
 
-            DateTime nextNot2 = nextNot;
-            nextNot2 = nextNot + TimeSpan.FromDays(1);
+            DateTime nextNot2 = nextNot + TimeSpan.FromDays(1);
             TimeSpan difTimeNot2 = nextNot2 - nowTime;
             // The second slot can be more than 24 hours away, and TimeSpan.Hours only runs 0 to
             // 23, so whole days are folded into the hour field. For example, 30 h 5 min shows as 1
@@ -305,10 +304,9 @@ namespace SmartLocalization
             timer2 = (difTimeNot2.Days * 24 + difTimeNot2.Hours) + ":" + difTimeNot2.Minutes + ":" + difTimeNot2.Seconds;
 
 
-            DateTime nextNot3 = nextNot2;
-            nextNot3 = nextNot2 + TimeSpan.FromDays(1);
+            DateTime nextNot3 = nextNot2 + TimeSpan.FromDays(1);
             TimeSpan difTimeNot3 = nextNot3 - nowTime;
-            timer3 = (difTimeNot3.Days * 24 + difTimeNot2.Hours) + ":" + difTimeNot3.Minutes + ":" + difTimeNot3.Seconds;
+            timer3 = (difTimeNot3.Days * 24 + difTimeNot3.Hours) + ":" + difTimeNot3.Minutes + ":" + difTimeNot3.Seconds;
 
         }
         void SetFontSize()
@@ -792,7 +790,7 @@ namespace SmartLocalization
                     dl.GetComponent<Light>().shadows = LightShadows.None;
                 }
             }
-            UnityStandardAssets.ImageEffects.BloomOptimized[] bloomStrs = FindObjectsOfType(typeof(UnityStandardAssets.ImageEffects.BloomOptimized)) as UnityStandardAssets.ImageEffects.BloomOptimized[];
+            UnityStandardAssets.ImageEffects.BloomOptimized[] bloomStrs = FindObjectsOfType<UnityStandardAssets.ImageEffects.BloomOptimized>();
             foreach (UnityStandardAssets.ImageEffects.BloomOptimized bloomSt in bloomStrs)
             {
                 if (bloom)
@@ -1129,7 +1127,7 @@ namespace SmartLocalization
                     dl.GetComponent<Light>().shadows = LightShadows.None;
                 }
             }
-            UnityStandardAssets.ImageEffects.BloomOptimized[] bloomStrs = FindObjectsOfType(typeof(UnityStandardAssets.ImageEffects.BloomOptimized)) as UnityStandardAssets.ImageEffects.BloomOptimized[];
+            UnityStandardAssets.ImageEffects.BloomOptimized[] bloomStrs = FindObjectsOfType<UnityStandardAssets.ImageEffects.BloomOptimized>();
             foreach (UnityStandardAssets.ImageEffects.BloomOptimized bloomSt in bloomStrs)
             {
                 if (bloom)
@@ -1144,7 +1142,7 @@ namespace SmartLocalization
 
             // The sound switch mutes every AudioSource found in the scene, including the sources
             // that SoundInst creates under this object.
-            AudioSource[] audioSources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+            AudioSource[] audioSources = FindObjectsOfType<AudioSource>();
             foreach (AudioSource mus in audioSources)
             {
                 if (sound)
@@ -1721,9 +1719,7 @@ namespace SmartLocalization
                 }
                 GUI.Box(new Rect(Screen.width * 0.1f, (Screen.height - Screen.width * 0.3f) / 2, Screen.width * 0.3f, Screen.width * 0.3f), string.Empty, stlFreeManyLogo);
 
-                // The amount shown is a literal and must stay equal to freeMany, which ManyPlus
-                // grants.
-                GUI.Box(new Rect(Screen.width * 0.5f, Screen.height * 0.1f, Screen.width * 0.5f, Screen.height * 0.82f - Screen.width * 0.1f), langManager.GetTextValue("txtSeeAdsGetFreeMany") + " " + 2000, stlFreeManyAbout);
+                GUI.Box(new Rect(Screen.width * 0.5f, Screen.height * 0.1f, Screen.width * 0.5f, Screen.height * 0.82f - Screen.width * 0.1f), langManager.GetTextValue("txtSeeAdsGetFreeMany") + " " + freeMany, stlFreeManyAbout);
             }
         }
         // donat buttons
@@ -2149,17 +2145,17 @@ namespace SmartLocalization
         }
         void SetCoofCar()
         {
-            float coofSpeed80 = 70;
-            float coofPower280 = 2200;
-            float coofStop80 = 9000;
+            float fullBarSpeed = 70;
+            float fullBarPower = 2200;
+            float fullBarBrake = 9000;
 
             // Each bar's fill is base * (1 + 0.1 * level) / reference, with references of 70 for
             // speed, 2200 for torque and 9000 for brake. For example, a max speed of 56 with two
             // upgrades gives 56 * 1.2 / 70 = 0.96 of the bar. The value is not clamped, so
             // anything above 1 draws past the dark backing bar.
-            coofSpeed = ((int)carSpeed * (1 + 0.1f * carSpeedUpgrade)) / coofSpeed80;
-            coofPower = ((int)carPower * (1 + 0.1f * carPowerUpgrade)) / coofPower280;
-            coofBrake = ((int)carBrake * (1 + 0.1f * carBrakeUpgrade)) / coofStop80;
+            coofSpeed = ((int)carSpeed * (1 + 0.1f * carSpeedUpgrade)) / fullBarSpeed;
+            coofPower = ((int)carPower * (1 + 0.1f * carPowerUpgrade)) / fullBarPower;
+            coofBrake = ((int)carBrake * (1 + 0.1f * carBrakeUpgrade)) / fullBarBrake;
         }
         void Update()
         {
