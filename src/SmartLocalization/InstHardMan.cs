@@ -9,7 +9,7 @@ public class InstHardMan : MonoBehaviour {
 	private GameObject[] instBegin;
 	private GameObject[] taxiBegin;
 	private GameObject[] raceBegin;
-	private GameObject[]devPoints;
+	private GameObject[]instPoints;
 	public GameObject finish;
 	public GameObject inst;
 	GameObject beginPont;
@@ -39,14 +39,14 @@ public class InstHardMan : MonoBehaviour {
 	}
 	void OnEnable() {
 		// регистрация процедуры реакции на сообщение в фукции, которою определяем в  этом скрипте
-		Messenger.AddListener("InstBegin",BeginDevelery);
+		Messenger.AddListener("InstBegin",BeginInst);
 		Messenger.AddListener("InstFinish",End);
 		Messenger<GameObject>.AddListener("InstBeginPoint",BeginPoint);
 		
 	}
 	void OnDisable() {
 		// освобождение ссылки на фукцию при выходе
-		Messenger.RemoveListener("InstBegin",BeginDevelery);
+		Messenger.RemoveListener("InstBegin",BeginInst);
 		Messenger.RemoveListener("InstFinish",End);
 		Messenger<GameObject>.RemoveListener("InstBeginPoint",BeginPoint);
 		
@@ -62,7 +62,7 @@ public class InstHardMan : MonoBehaviour {
 		Messenger<bool>.Broadcast("showCarGUI",false);
 		Destroy(finishJob);
 		instHard.SetActive(true);
-		EndDevelery();
+		EndInst();
 	}
 	void FixedUpdate()
 	{
@@ -120,7 +120,7 @@ public class InstHardMan : MonoBehaviour {
 				Messenger<bool>.Broadcast("showCarGUI",false);
 				Time.timeScale=0;
 				Messenger<float,bool,int>.Broadcast("resultJob",0,false,1);
-				EndDevelery();
+				EndInst();
 				instHardGo=false;
 				Destroy(instHard);
 				GameObject[] instFinish = GameObject.FindGameObjectsWithTag("InstFinish");
@@ -148,9 +148,9 @@ public class InstHardMan : MonoBehaviour {
 		
 		SetFontSize();
 	}
-	void BeginDevelery ()
+	void BeginInst ()
 	{
-		// Other job markers are hidden while the job runs, and EndDevelery re-enables these same
+		// Other job markers are hidden while the job runs, and EndInst re-enables these same
 		// arrays.
 		car = GameObject.FindGameObjectWithTag("car");
 		raceBegin =GameObject.FindGameObjectsWithTag("raceToPoint");
@@ -166,14 +166,14 @@ public class InstHardMan : MonoBehaviour {
 		foreach (var go in taxiBegin) {
 			go.SetActive(false);}
 		
-		devPoints = GameObject.FindGameObjectsWithTag("InstPoint");
+		instPoints = GameObject.FindGameObjectsWithTag("InstPoint");
 		// Random.Range with ints excludes the upper bound, so this picks a valid index. It throws
 		// when no InstPoint exists.
-		int rndTP=Random.Range(0,devPoints.Length);
+		int rndPoint=Random.Range(0,instPoints.Length);
 		// The object kept inactive here is activated only when the job succeeds.
-		instHard=Instantiate(inst,devPoints[rndTP].transform.position,devPoints[rndTP].transform.rotation) as GameObject;
+		instHard=Instantiate(inst,instPoints[rndPoint].transform.position,instPoints[rndPoint].transform.rotation) as GameObject;
 		instHard.SetActive(false);
-		finishJob=Instantiate(finish,devPoints[rndTP].transform.position,devPoints[rndTP].transform.rotation) as GameObject;
+		finishJob=Instantiate(finish,instPoints[rndPoint].transform.position,instPoints[rndPoint].transform.rotation) as GameObject;
 		float distOne=Vector3.Distance(finishJob.transform.position,car.transform.position);
 		// The time limit grows with the straight-line distance: 200 units with timeMet 1 gives 200
 		// s.
@@ -196,7 +196,7 @@ public class InstHardMan : MonoBehaviour {
 		
 		
 	}
-	void EndDevelery ()
+	void EndInst ()
 	{
 		Messenger<bool>.Broadcast("mute",true);
 		

@@ -12,7 +12,7 @@ public class TaxiMan : MonoBehaviour {
 		private GameObject[] instBegin;
 		private GameObject[] taxiBegin;
 		private GameObject[] raceBegin;
-		private GameObject[] devPoints;
+		private GameObject[] taxiPoints;
 
 		public GameObject finish;
 		private GameObject beginPont;
@@ -26,8 +26,8 @@ public class TaxiMan : MonoBehaviour {
 		private GameObject instHard;
 		public GUIStyle stlWait;
 		
-		private bool instHardGo;
-		private float timeInst = 5f;
+		private bool waitAtStop;
+		private float timeWait = 5f;
 		
 		private float coofSizeFont = 1f;
 		
@@ -70,13 +70,13 @@ public class TaxiMan : MonoBehaviour {
 		
 		
 		void OnEnable(){
-			Messenger.AddListener("TaxiBegin",BeginDevelery);
+			Messenger.AddListener("TaxiBegin",BeginTaxi);
 			Messenger.AddListener("TaxiFinish",End);
 			Messenger<GameObject>.AddListener("TaxiBeginPoint",BeginPoint);
 		}
 		
 		void OnDisable(){
-			Messenger.RemoveListener("TaxiBegin",BeginDevelery);
+			Messenger.RemoveListener("TaxiBegin",BeginTaxi);
 			Messenger.RemoveListener("TaxiFinish",End);
 			Messenger<GameObject>.RemoveListener("TaxiBeginPoint",BeginPoint);
 		}
@@ -93,7 +93,7 @@ public class TaxiMan : MonoBehaviour {
 				
 				Destroy(finishJob);
 				
-				EndDevelery();
+				EndTaxi();
 		}
 		
 		void FixedUpdate(){
@@ -101,36 +101,35 @@ public class TaxiMan : MonoBehaviour {
 			   // Within 10 units of the destination the wait countdown runs; leaving the radius
 			   // resets it to 5 seconds.
 			   if(Vector3.Distance(finishJob.transform.position ,car.transform.position) < 10){
-			   		instHardGo = true;
+			   		waitAtStop = true;
 			   }else
 			   {
-			   		timeInst = 5;
-			   		instHardGo = false;
+			   		timeWait = 5;
+			   		waitAtStop = false;
 			   }
 			   
 			  }
 		}
 		
 		void OnGUI () {
-				if(instHardGo){
+				if(waitAtStop){
 						// Needs Start to have set langManager before the wait box first shows.
 						GUI.Box(new Rect(Screen.width*0.1f,Screen.height*0.2f,Screen.width*0.8f,Screen.height * 0.3f),langManager.GetTextValue("jobTaxiWait"),stlWait);
-						GUI.Box(new Rect(Screen.width*0.3f,Screen.height*0.5f,Screen.width*0.4f,Screen.height * 0.2f),""+(int)timeInst,stlWait);
+						GUI.Box(new Rect(Screen.width*0.3f,Screen.height*0.5f,Screen.width*0.4f,Screen.height * 0.2f),""+(int)timeWait,stlWait);
 
 				}
 		
 		}
 		
 		void Update (){
-				if(instHardGo){
-				 		timeInst -= Time.deltaTime;
+				if(waitAtStop){
+				 		timeWait -= Time.deltaTime;
 				 		// Waiting out the countdown broadcasts TaxiFinish, which this object
 				 		// handles itself in End.
-				 		if(timeInst < 0){
-				 				instHardGo = false;
+				 		if(timeWait < 0){
+				 				waitAtStop = false;
 
 				 				Messenger.Broadcast("TaxiFinish");
-				 				instHardGo = false;
 				 		}
 				}
 					 	
@@ -142,8 +141,8 @@ public class TaxiMan : MonoBehaviour {
 										Messenger<bool>.Broadcast("showCarGUI",false);
 										Time.timeScale = 0;
 										Messenger<float,bool,int>.Broadcast("resultJob",0f,false,1);
-										EndDevelery();
-										instHardGo = false;
+										EndTaxi();
+										waitAtStop = false;
 								}
 						}
 		}
@@ -159,16 +158,16 @@ public class TaxiMan : MonoBehaviour {
 							SetFontSize();
 		}
 		
-		void BeginDevelery () {
+		void BeginTaxi () {
 			
-				devPoints = GameObject.FindGameObjectsWithTag("TaxiPoint");
+				taxiPoints = GameObject.FindGameObjectsWithTag("TaxiPoint");
 				// Integer Range excludes the upper bound, so any TaxiPoint may be chosen; none makes
 				// indexing fail.
-				int ind = Random.Range(0,devPoints.Length);
+				int ind = Random.Range(0,taxiPoints.Length);
 				
 				car = GameObject.FindGameObjectWithTag("car");
 				
-				finishJob = Instantiate(finish,devPoints[ind].transform.position,devPoints[ind].transform.rotation) as GameObject;
+				finishJob = Instantiate(finish,taxiPoints[ind].transform.position,taxiPoints[ind].transform.rotation) as GameObject;
 		
 				Debug.Log(beginPont);
 				
@@ -201,7 +200,7 @@ public class TaxiMan : MonoBehaviour {
 				devBegin = GameObject.FindGameObjectsWithTag("Develery");
 				instBegin = GameObject.FindGameObjectsWithTag("Instatiate");
 				
-				// These job starters are hidden during a run; EndDevelery reactivates the same
+				// These job starters are hidden during a run; EndTaxi reactivates the same
 				// cached arrays.
 				foreach(GameObject o in raceBegin){
 				    o.SetActive(false);
@@ -224,9 +223,9 @@ public class TaxiMan : MonoBehaviour {
 				
 		}
 		
-		void EndDevelery () {
+		void EndTaxi () {
 				
-				// EndDevelery uses arrays and car filled by BeginDevelery, so it must not run
+				// EndTaxi uses arrays and car filled by BeginTaxi, so it must not run
 				// before a job has begun.
 				Messenger<bool>.Broadcast("mute",true);
 
