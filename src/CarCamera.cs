@@ -105,8 +105,6 @@ public class CarCamera : MonoBehaviour
 		if(!playerCar||!playerRigid){
 			return;
 		}
-		// wantedAngle is computed but not used below.
-		float wantedAngle = playerRigid.transform.InverseTransformDirection(playerRigid.velocity).z * 3f;
 		//Calculating wanted rotation and height.
 		float wantedRotationAngle = pointRot.transform.eulerAngles.y;
 		float wantedHeight = pointRot.transform.position.y + height;
