@@ -173,10 +173,10 @@ namespace SmartLocalization
 			} else {
 				coofSizeFont = 4;
 			}
-			GetFontSize (stlBeginJob);
-			GetFontSize (stlTimer);
+			ScaleFontSize (stlBeginJob);
+			ScaleFontSize (stlTimer);
 		}
-		private void GetFontSize(GUIStyle stl){
+		private void ScaleFontSize(GUIStyle stl){
 			// This multiplies in place, so a second call compounds the scale.
 			stl.fontSize = (int)(stl.fontSize * coofSizeFont);
 		}

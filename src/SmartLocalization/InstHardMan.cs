@@ -30,9 +30,9 @@ public class InstHardMan : MonoBehaviour {
 		else if(w<=1280)coofSizeFont=2.3f;
 		else if(w<=1920)coofSizeFont=3.6f;
 		else coofSizeFont=4;
-		GetFontSize(stlWait);
+		ScaleFontSize(stlWait);
 	}
-	void GetFontSize(GUIStyle stl)
+	void ScaleFontSize(GUIStyle stl)
 	{
 		// Scales the style's current size, so each call compounds; Start runs this once.
 		stl.fontSize=(int)(stl.fontSize*coofSizeFont);

@@ -560,30 +560,30 @@ namespace SmartLocalization
 			stlRewardUnder.fontSize=(int)(stlRewardUnder.fontSize*coofSizeFont);
 			stlWin.fontSize=(int)(stlWin.fontSize*coofSizeFont);
 
-			GetFontSize(stlLightFon);
-			GetFontSize(strBuyManyPlane1);
-			GetFontSize(strBuyManyImg);
-			GetFontSize(strNowPrice);
-			GetFontSize(strSalePrice);
-			GetFontSize(stlBuyPrice);
-			GetFontSize(stlEmpty);
-			GetFontSize(stlRuletkaMany);
-			GetFontSize(stlManyLight);
-			GetFontSize(stlManyNoLight);
-			GetFontSize(stlButtonSeeAds);
-			GetFontSize(stlFreeManyAbout);
-			GetFontSize(stlFreeManyLogo);
-			GetFontSize(stlSettingName);
-			GetFontSize(stlNameSettings);
-			GetFontSize(stlValueSettings);
-			GetFontSize(stlSitInCar);
-			GetFontSize(stlButtonMenu);
+			ScaleFontSize(stlLightFon);
+			ScaleFontSize(strBuyManyPlane1);
+			ScaleFontSize(strBuyManyImg);
+			ScaleFontSize(strNowPrice);
+			ScaleFontSize(strSalePrice);
+			ScaleFontSize(stlBuyPrice);
+			ScaleFontSize(stlEmpty);
+			ScaleFontSize(stlRuletkaMany);
+			ScaleFontSize(stlManyLight);
+			ScaleFontSize(stlManyNoLight);
+			ScaleFontSize(stlButtonSeeAds);
+			ScaleFontSize(stlFreeManyAbout);
+			ScaleFontSize(stlFreeManyLogo);
+			ScaleFontSize(stlSettingName);
+			ScaleFontSize(stlNameSettings);
+			ScaleFontSize(stlValueSettings);
+			ScaleFontSize(stlSitInCar);
+			ScaleFontSize(stlButtonMenu);
 		}
 		/// <summary>
 		/// Uses the same width bands as SetFontSize, for one style at a time, and overwrites
 		/// coofSizeFont as it goes.
 		/// </summary>
-		void GetFontSize(GUIStyle stl)
+		void ScaleFontSize(GUIStyle stl)
 		{
 			int width = Screen.width;
 			if (width <= 480) {coofSizeFont = 1; }

@@ -57,10 +57,10 @@ public class TaxiMan : MonoBehaviour {
 		            coofSizeFont = 4.0f;
 		        }
 		        
-		        GetFontSize(stlWait);
+		        ScaleFontSize(stlWait);
 		 }
 	
-	void GetFontSize(GUIStyle stl){
+	void ScaleFontSize(GUIStyle stl){
 		
 					// Multiplies the current size, so a second call would scale the style again.
 					stl.fontSize = (int)(stl.fontSize * coofSizeFont);
