@@ -30,7 +30,7 @@ public class Game : IDisposable
 		return this;
 	}
 
-	/// <summary>Starts the menu (J1 splash) and waits until it is drawn.</summary>
+	/// <summary>Starts the menu from the splash and waits until it is drawn.</summary>
 	public Game Menu() { return Do("wait 1"); }
 
 	/// <summary>Loads a map the way a player does, from the menu's level screen, and waits for it to start.</summary>

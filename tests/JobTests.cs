@@ -4,7 +4,7 @@ using UnityEngine;
 using SmartLocalization;
 using Xunit;
 
-/// <summary>J22-J27: the job markers, the four driving jobs and the result panel, in the example's map scenes.</summary>
+/// <summary>The job markers, the four driving jobs and the result panel, in the example's map scenes.</summary>
 public class JobTests
 {
 	static readonly string[] Jobs = { "raceToPoint", "Develery", "Instatiate", "Taxi" };
@@ -66,7 +66,7 @@ public class JobTests
 	static int Seconds(string mmss) { string[] p = mmss.Split(':'); return int.Parse(p[0]) * 60 + int.Parse(p[1]); }
 
 	[Fact]
-	public void J22_MarkerOffersItsJobAndTheBriefingStopsTime()
+	public void MarkerOffersItsJobAndTheBriefingStopsTime()
 	{
 		using (var g = new Game("Many=700"))
 		{
@@ -100,7 +100,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J23_DeliveryIsWonByDrivingIntoTheFinish()
+	public void DeliveryIsWonByDrivingIntoTheFinish()
 	{
 		using (var g = new Game("Many=1000"))
 		{
@@ -125,7 +125,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J24_RaceToPointIsWonAtTheRandomPoint()
+	public void RaceToPointIsWonAtTheRandomPoint()
 	{
 		using (var g = new Game())
 		{
@@ -141,7 +141,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J25_InstallWaitsFiveSecondsAndShowsTheHardware()
+	public void InstallWaitsFiveSecondsAndShowsTheHardware()
 	{
 		using (var g = new Game())
 		{
@@ -165,7 +165,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J26_TaxiWaitsFiveSecondsAtTheStop()
+	public void TaxiWaitsFiveSecondsAtTheStop()
 	{
 		using (var g = new Game())
 		{
@@ -183,7 +183,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J27_WinPays3000Plus5PerWholeSecondLeftAndTheVideoPaysItAgain()
+	public void WinPays3000Plus5PerWholeSecondLeftAndTheVideoPaysItAgain()
 	{
 		using (var g = new Game())
 		{

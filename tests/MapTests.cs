@@ -26,7 +26,7 @@ public class MapTests
 	}
 
 	[Fact]
-	public void J15_LevelStartSpawnsTheSavedCarAtARespawnAndHandsItToTheCamera()
+	public void LevelStartSpawnsTheSavedCarAtARespawnAndHandsItToTheCamera()
 	{
 		using (var g = new Game("selectedCar=3", "carOpen3=True", "poligonCar=5").Map("map2"))
 		{
@@ -51,7 +51,7 @@ public class MapTests
 	}
 
 	[Fact]
-	public void J16_DrivingIntoTheWaterMovesTheCarToARespawn()
+	public void DrivingIntoTheWaterMovesTheCarToARespawn()
 	{
 		using (var g = new Game().Map("map2"))
 		{
@@ -66,7 +66,7 @@ public class MapTests
 	}
 
 	[Fact]
-	public void J17_PedalsAndKeyboardDriveTheCar()
+	public void PedalsAndKeyboardDriveTheCar()
 	{
 		using (var g = new Game().Map("map1"))
 		{
@@ -92,7 +92,7 @@ public class MapTests
 	}
 
 	[Fact]
-	public void J18_ControlTypeIsAppliedCycledAndSaved()
+	public void ControlTypeIsAppliedCycledAndSaved()
 	{
 		using (var g = new Game("typeControl=3").Map("map1"))
 		{
@@ -117,7 +117,7 @@ public class MapTests
 	}
 
 	[Fact]
-	public void J19_ChaseCameraFollowsWidensOrbitsAndLifts()
+	public void ChaseCameraFollowsWidensOrbitsAndLifts()
 	{
 		using (var g = new Game().Map("map1"))
 		{
@@ -148,7 +148,7 @@ public class MapTests
 	}
 
 	[Fact]
-	public void J20_HudButtonsMapJobMarkerAndTimer()
+	public void HudButtonsMapJobMarkerAndTimer()
 	{
 		using (var g = new Game().Map("map1"))
 		{
@@ -181,7 +181,7 @@ public class MapTests
 	}
 
 	[Fact]
-	public void J21_PauseSettingsBackRestartMenuAndCoins()
+	public void PauseSettingsBackRestartMenuAndCoins()
 	{
 		using (var g = new Game("bloom=False").Map("map2"))
 		{

@@ -20,7 +20,7 @@ public class MenuTests
 	static float Flat(Vector3 a, Vector3 b) { return Vector3.Distance(new Vector3(a.x, 0, a.z), new Vector3(b.x, 0, b.z)); }
 
 	[Fact]
-	public void J2_FirstLaunchShowsTheStartScreen()
+	public void FirstLaunchShowsTheStartScreen()
 	{
 		using (var g = new Game())
 		{
@@ -39,7 +39,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J3_CarScreenCameraBarsAndBack()
+	public void CarScreenCameraBarsAndBack()
 	{
 		using (var g = new Game())
 		{
@@ -92,7 +92,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J4_BuyACarOrGetThePrompt()
+	public void BuyACarOrGetThePrompt()
 	{
 		using (var g = new Game("Many=50000"))
 		{
@@ -113,7 +113,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J5_UpgradesCostAndSave()
+	public void UpgradesCostAndSave()
 	{
 		using (var g = new Game("Many=2500"))
 		{
@@ -160,7 +160,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J6_MapPictureOrCaptionLoadsTheMap()
+	public void MapPictureOrCaptionLoadsTheMap()
 	{
 		using (var g = new Game())
 		{
@@ -179,7 +179,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J7_SettingsAreSavedAndApplied()
+	public void SettingsAreSavedAndApplied()
 	{
 		using (var g = new Game())
 		{
@@ -245,7 +245,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J8_CoinShopPacksAndFreeCoins()
+	public void CoinShopPacksAndFreeCoins()
 	{
 		using (var g = new Game())
 		{
@@ -315,7 +315,7 @@ public class MenuTests
 	static IEnumerable<Drawn> Labels(Game g) { return g.Drawn.Where(d => d.style == "stlRuletkaManyText" || d.style == "stlRuletkaCarText"); }
 
 	[Fact]
-	public void J9_BonusGameSpendsATicketAndPays()
+	public void BonusGameSpendsATicketAndPays()
 	{
 		using (var g = new Game("Many=500"))
 		{
@@ -364,7 +364,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J10_DailyBonusClaim()
+	public void DailyBonusClaim()
 	{
 		using (var g = new Game(Ago(25), "countBonusDaily=1", "Many=100"))
 		{
@@ -416,7 +416,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J11_ExitDialog()
+	public void ExitDialog()
 	{
 		// the fourth launch still quits at once
 		using (var g = new Game("startGame=3"))
@@ -463,7 +463,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J12_SharePrintsTheIntent()
+	public void SharePrintsTheIntent()
 	{
 		using (var g = new Game())
 		{
@@ -473,7 +473,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J13_SignInShowsTheNameAndOffersLoad()
+	public void SignInShowsTheNameAndOffersLoad()
 	{
 		Environment.SetEnvironmentVariable("PLAYER_NAME", "Tester");
 		try
@@ -492,7 +492,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J14_EscapeFollowsTheBackRoutes()
+	public void EscapeFollowsTheBackRoutes()
 	{
 		using (var g = new Game())
 		{

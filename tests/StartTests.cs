@@ -8,7 +8,7 @@ using Xunit;
 public class StartTests
 {
 	[Fact]
-	public void J1_SplashLoadsTheMenu()
+	public void SplashLoadsTheMenu()
 	{
 		using (var g = new Game())
 		{

@@ -24,7 +24,7 @@ public class WalkTests
 	}
 
 	[Fact]
-	public void J28_GetOutAndSitBackIn()
+	public void GetOutAndSitBackIn()
 	{
 		using (var g = new Game().Map("map1"))
 		{
@@ -86,7 +86,7 @@ public class WalkTests
 	}
 
 	[Fact]
-	public void J29_GetOutZonesReportEnterAndLeave()
+	public void GetOutZonesReportEnterAndLeave()
 	{
 		using (var g = new Game().Map("map1"))
 		{
@@ -108,7 +108,7 @@ public class WalkTests
 	}
 
 	[Fact]
-	public void J30_GaragePointBobsSetMatAndHardwareGoes()
+	public void GaragePointBobsSetMatAndHardwareGoes()
 	{
 		using (var g = new Game().Menu())
 		{
